@@ -268,6 +268,12 @@ public class MyInputController : MonoBehaviour {
 			}
 		}
 		sidebarcount++;
+		if(Input.GetMouseButtonUp(0)){
+			r=hudcam.camera.ScreenPointToRay(Input.mousePosition);
+			if(Physics.Raycast(r,out hitinfo) && hitinfo.collider.gameObject==sidebar){
+				StartCoroutine(isSidebarHiding ? ShowSideBar() : HideSideBar());
+			}
+		}
 		
 		TrainSpeed_Txt.text=""+Mathf.Abs(Mathf.RoundToInt(SplineWalkerDistance.Speed*speedFactor));
 		
