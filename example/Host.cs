@@ -121,7 +121,7 @@ public static class Host {
 			for (int i = 0; i < a.Length; i++)
 				if (a [i].isPlaying) s.AppendFormat ("sound {0} pitch {1:0.00} volume {2:0.00}\n", sounds [i], a [i].pitch, a [i].volume);
 			SplineWalkerDistance w = g.GetComponent<SplineWalkerDistance> ();
-			if (g.name == "Engine" && w) s.AppendFormat ("Engine at {0}, mDistance {1:0.#}, speed {2:0.##}\n", At (g.transform.position), w.mDistance, SplineWalkerDistance.Speed);
+			if (g.name == "Engine" && w) s.AppendFormat ("{3} Engine at {0}, mDistance {1:0.#}, speed {2:0.##}\n", At (g.transform.position), w.mDistance, SplineWalkerDistance.Speed, g.transform.parent.name);
 			if (g.rigidbody) s.AppendFormat ("{0} derailed at {1}: velocity {2}, spin {3}\n", g.name, At (g.transform.position), At (g.rigidbody.velocity), At (g.rigidbody.angularVelocity));
 		}
 		foreach (string label in GUI.labels) s.Append ("label \"" + label + "\"\n");

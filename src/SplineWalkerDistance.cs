@@ -22,12 +22,13 @@ public class SplineWalkerDistance : MonoBehaviour {
 		for (int i = 0; i < points.Length; i++) {
 			Vector3 from = points [i];
 			Vector3 to = points [(i + 1) % points.Length];
-			if (left <= Vector3.Distance (from, to)) {
+			float segment = Vector3.Distance (from, to);
+			if (left <= segment) {
 				transform.position = Vector3.MoveTowards (from, to, left);
 				transform.rotation = Quaternion.LookRotation (to - from);
 				break;
 			}
-			left -= Vector3.Distance (from, to);
+			left -= segment;
 		}
 	}
 }
