@@ -32,7 +32,7 @@ public static class Host {
 			case "tap":
 				string name = string.Join (" ", w.Skip (1));
 				GameObject g = GameObject.Find (name);
-				Camera cam = g == null ? null : Showing (g);
+				Camera cam = g == null ? null : Showing (g, Cameras ());
 				if (cam == null) {
 					error = "no " + name + " on the screen";
 				} else {
@@ -83,8 +83,8 @@ public static class Host {
 	}
 
 	// The active orthographic camera in whose view the object stands.
-	static Camera Showing (GameObject g) {
-		foreach (Camera c in Cameras ()) {
+	static Camera Showing (GameObject g, Camera[] cameras) {
+		foreach (Camera c in cameras) {
 			Vector3 p = c.WorldToScreenPoint (g.transform.position);
 			if (c.orthographic && p.z > 0 && p.x >= 0 && p.x <= 1200 && p.y >= 0 && p.y <= 800) return c;
 		}
@@ -102,10 +102,11 @@ public static class Host {
 	// Each camera and what it shows: the blank objects, buttons and texts in its view.
 	public static string Show () {
 		StringBuilder s = new StringBuilder ("level " + PlayerLoop.levels [Application.loadedLevel] + string.Format (", {0:0.0} s\n", Time.time));
-		foreach (Camera c in Cameras ()) {
+		Camera[] cameras = Cameras ();
+		foreach (Camera c in cameras) {
 			s.Append ("camera " + c.name + (c.orthographic ? "" : " at " + At (c.transform.position)) + "\n");
 			foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<GameObject> ()) {
-				if (!Shown (g) || g.transform.childCount > 0 || g.GetComponent<MonoBehaviour> () || g.camera || Showing (g) != c) continue;
+				if (!Shown (g) || g.transform.childCount > 0 || g.GetComponent<MonoBehaviour> () || g.camera || Showing (g, cameras) != c) continue;
 				Vector3 p = c.WorldToScreenPoint (g.transform.position);
 				s.AppendFormat ("  {0} at ({1:0}, {2:0})", g.name, p.x, p.y);
 				TextMesh text = g.GetComponent<TextMesh> ();

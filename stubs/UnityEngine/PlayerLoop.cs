@@ -119,7 +119,6 @@ namespace UnityEngine {
 
 		public static bool GetMouseButtonDown (int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp (int button) { return button == 0 && mouseUp; }
-		public static bool GetMouseButton (int button) { return button == 0 && mouseHeld; }
 		public static bool GetKeyDown (KeyCode k) { return k == key; }
 		public static bool GetKey (KeyCode k) { return k == key; }
 		public static int touchCount { get { return touches.Length; } }
