@@ -60,8 +60,10 @@ public static class Levels {
 	}
 
 	static void Location () {
-		// A straight run leading away from the origin along z, a turn, the run back, and a turn home.
-		Vector3[] track = { new Vector3 (0, 0, 20), new Vector3 (0, 0, 520), new Vector3 (40, 0, 520), new Vector3 (40, 0, 20) };
+		// A straight run leading away from the origin along z, a turn, the run back, and a loop round
+		// the origin home. RollOver measures turns as seen from the origin: the far turn is mild,
+		// the loop sharp, and the end of the run back a milder turn.
+		Vector3[] track = { new Vector3 (0, 0, 20), new Vector3 (0, 0, 520), new Vector3 (40, 0, 520), new Vector3 (40, 0, -20), new Vector3 (-20, 0, -20), new Vector3 (-20, 0, 20) };
 		string[] cars = { "Engine", "Compartment1", "Compartment2", "Compartment3" };
 		Train_check check = Obj ("Train_check", null, 0, 0).AddComponent<Train_check> ();
 		check.trains = new GameObject[5];

@@ -53,6 +53,7 @@ public class MyBannerAd : MonoBehaviour {
 			}else{
 				break;
 			}
+			yield return null;
 		}
 		// Steps of 0.2*up do not land exactly on the target, so the banner is snapped to 18.5*up.
 		banner.transform.localPosition = new Vector3 (banner.transform.localPosition.x, 18.5f *up, banner.transform.localPosition.z);
@@ -68,6 +69,7 @@ public class MyBannerAd : MonoBehaviour {
 			else{
 				break;
 			}
+			yield return null;
 		}
 
 		// Snaps to the exact hidden height, 22*up.

@@ -87,7 +87,7 @@ public class MyInputController : MonoBehaviour {
 			Vector3 pos2=engine.transform.position;
 			// Compares the engine's positions as vectors from the world origin, sampled 3.5 s
 			// apart; speed must still exceed the threshold at the second sample.
-			if(Vector3.Angle(pos1,pos2)*Mathf.Rad2Deg>60f && SplineWalkerDistance.Speed*speedFactor>120f){
+			if(Vector3.Angle(pos1,pos2)>60f && SplineWalkerDistance.Speed*speedFactor>120f){
 					GameObject train=GameObject.Find(MenuScript.train_name); 
 			
 			
@@ -126,7 +126,7 @@ public class MyInputController : MonoBehaviour {
 					}
 				
 			}
-			else if(Vector3.Angle(pos1,pos2)*Mathf.Rad2Deg>40f && SplineWalkerDistance.Speed*speedFactor>120f){
+			else if(Vector3.Angle(pos1,pos2)>40f && SplineWalkerDistance.Speed*speedFactor>120f){
 					Debug.Log("1");
 				// Flag stops overlapping blink sequences; DerailmentAlertCor clears it when done.
 				if(derailment_alert_running==false){
@@ -134,11 +134,11 @@ public class MyInputController : MonoBehaviour {
 					derailment_alert_running=true;
 					StartCoroutine(DerailmentAlertCor());
 					}
-				
+				StartCoroutine(RollOver());
 			}
 			else {
-				// Polling continues only through these self-restarts; the derail and alert
-				// branches do not restart it.
+				// Polling continues only through these self-restarts; the derail branch does not
+				// restart it.
 				StartCoroutine(RollOver());
 			}
 		}

@@ -37,7 +37,8 @@ public class soundscript2 : MonoBehaviour
 	public static float fast_v_max=1.0f;
 
 	public static string train_audio;
-	int acceleration;
+	// -1 until the first sample, which starts a fade either way.
+	int acceleration=-1;
 	float speed1;
 	float speed2;
 
@@ -48,15 +49,16 @@ public class soundscript2 : MonoBehaviour
 		speed2=SplineWalkerDistance.Speed*6.0f;
 		// A change of more than 1 in scaled speed within 0.2 seconds counts as speeding up or
 		// slowing down.
+		int was=acceleration;
 		if (Mathf.Abs(speed2-speed1)>1.0f) {
 			acceleration=1;
-			StartCoroutine (Acceleration ());
+			if (was!=1) StartCoroutine (Acceleration ());
 		} else {
 			acceleration=0;
-			StartCoroutine (Stopceleration ());
+			if (was!=0) StartCoroutine (Stopceleration ());
 		}
-		// Restarting itself repeats the sample every 0.2 seconds, and each pass starts another
-		// fade.
+		// Restarting itself repeats the sample every 0.2 seconds; a fade starts only when the flag
+		// switches, as the running one goes on while it keeps its value.
 		StartCoroutine (MyUpdate ());
 	}
  
@@ -127,9 +129,12 @@ public class soundscript2 : MonoBehaviour
 			engine_s [MyInputController.train_index].pitch = Remap (Mathf.Abs (SplineWalkerDistance.Speed * 6.0f), 0, 90, eng_p_min[MyInputController.train_index], eng_p_max[MyInputController.train_index]);
 
 			// Track loops cover scaled speeds 20–50, 50–80, 80–110 and 110–200. Starting one stops
-			// the other three.
+			// the other three; below 20 all four stop.
 			if (Mathf.Abs (SplineWalkerDistance.Speed * 6.0f) < 20.0f) {
-				
+				too_slow_s.Stop ();
+				slow_s.Stop ();
+				medium_s.Stop ();
+				fast_s.Stop ();
 			} else if (Mathf.Abs (SplineWalkerDistance.Speed * 6.0f) < 50.0f) {
 				if (!too_slow_s.isPlaying) {
 					too_slow_s.Play ();

@@ -55,7 +55,7 @@ public class LevelTests : Game {
 
 	[Fact]
 	public void L2_TheTrackIsClosed () {
-		Engine ().mDistance = 1079;
+		Engine ().mDistance = 1199;
 		SplineWalkerDistance.Speed = 20;
 		MyInputController.speed_slider = 20;
 		Do ("wait 0.1");
@@ -136,8 +136,9 @@ public class LevelTests : Game {
 	[Fact]
 	public void L6_EachSpeedBandPlaysOneTrackLoopAndThePitchFollows () {
 		AudioSource[] loops = { soundscript2.too_slow_s, soundscript2.slow_s, soundscript2.medium_s, soundscript2.fast_s };
-		float[] speeds = { 2, 5, 10, 15, 25 };
-		for (int band = 0; band < 5; band++) {
+		// Back below the first band, all four stop.
+		float[] speeds = { 2, 5, 10, 15, 25, 2 };
+		for (int band = 0; band < speeds.Length; band++) {
 			SplineWalkerDistance.Speed = MyInputController.speed_slider = speeds [band];
 			Do ("wait 0.1");
 			Assert.Equal (Enumerable.Range (1, 4).Select (i => i == band), loops.Select (l => l.isPlaying));
@@ -212,10 +213,10 @@ public class LevelTests : Game {
 
 	[Fact]
 	public void L8_TooFastInTheTurnDerails () {
-		Engine ().mDistance = 470;
-		SplineWalkerDistance.Speed = 16;
-		MyInputController.speed_slider = 22;
-		Do ("wait 4");
+		// Still too fast after the alert at the end of the run back, the cars derail in the loop.
+		Engine ().mDistance = 1000;
+		SplineWalkerDistance.Speed = MyInputController.speed_slider = 16;
+		Do ("wait 8");
 		Assert.All (Cars (), car => Assert.True (car.rigidbody && !car.GetComponent<SplineWalkerDistance> ()));
 		Assert.All (Cars (), car => Assert.Equal (50, Mathf.Abs (car.rigidbody.angularVelocity.x)));
 		Vector3 engine = Find ("Engine").transform.position;
@@ -230,26 +231,28 @@ public class LevelTests : Game {
 	public void L8_NoDerailmentOnTheStraightAndAnAlertOnAMilderTurn () {
 		GameObject alert = Find ("Camera_HUD").transform.FindChild ("derailment_alert").gameObject;
 		SplineWalkerDistance.Speed = MyInputController.speed_slider = 16;
-		Engine ().mDistance = 100;
+		Engine ().mDistance = 440;
 		Do ("wait 7");
 		Assert.All (Cars (), car => Assert.False (car.rigidbody));
-		// Slower, the running check ends quietly; then on to the run back, past the turn.
+		// Slower, the running check ends quietly; then on to the end of the run back.
 		SplineWalkerDistance.Speed = MyInputController.speed_slider = 10;
 		Do ("wait 4");
 		SplineWalkerDistance.Speed = MyInputController.speed_slider = 16;
-		Engine ().mDistance = 640;
+		Engine ().mDistance = 1000;
 		int blinks = 0;
 		for (int frame = 0; frame < 30 * 8; frame++) {
 			bool was = alert.activeSelf;
 			PlayerLoop.Frame ();
 			if (!was && alert.activeSelf) blinks++;
+			// Warned, the driver slows down and takes the loop.
+			if (blinks > 0) SplineWalkerDistance.Speed = MyInputController.speed_slider = 10;
 		}
 		Assert.Equal (3, blinks);
 		Assert.All (Cars (), car => Assert.False (car.rigidbody));
 	}
 
 	void Derail () {
-		Engine ().mDistance = 470;
+		Engine ().mDistance = 1060;
 		SplineWalkerDistance.Speed = MyInputController.speed_slider = 16;
 		Do ("wait 10");
 	}

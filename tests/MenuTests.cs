@@ -68,9 +68,11 @@ public class MenuTests : Game {
 		Transform banner = Find ("banner").transform;
 		Assert.Equal (22, banner.localPosition.y);
 		Do ("key S");
+		Do ("wait 1");
 		Assert.Equal (18.5f, banner.localPosition.y);
 		Assert.Contains ("opened http://unity3d.com/", Do ("tap banner"));
 		Do ("key H");
+		Do ("wait 1");
 		Assert.Equal (22, banner.localPosition.y);
 	}
 }
