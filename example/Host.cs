@@ -103,9 +103,10 @@ public static class Host {
 	public static string Show () {
 		StringBuilder s = new StringBuilder ("level " + PlayerLoop.levels [Application.loadedLevel] + string.Format (", {0:0.0} s\n", Time.time));
 		Camera[] cameras = Cameras ();
+		GameObject[] objects = UnityEngine.Object.FindObjectsOfType<GameObject> ();
 		foreach (Camera c in cameras) {
 			s.Append ("camera " + c.name + (c.orthographic ? "" : " at " + At (c.transform.position)) + "\n");
-			foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<GameObject> ()) {
+			foreach (GameObject g in objects) {
 				if (!Shown (g) || g.transform.childCount > 0 || g.GetComponent<MonoBehaviour> () || g.camera || Showing (g, cameras) != c) continue;
 				Vector3 p = c.WorldToScreenPoint (g.transform.position);
 				s.AppendFormat ("  {0} at ({1:0}, {2:0})", g.name, p.x, p.y);
@@ -117,7 +118,7 @@ public static class Host {
 				s.Append ("\n");
 			}
 		}
-		foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<GameObject> ()) {
+		foreach (GameObject g in objects) {
 			AudioSource[] a = g.GetComponents<AudioSource> ();
 			for (int i = 0; i < a.Length; i++)
 				if (a [i].isPlaying) s.AppendFormat ("sound {0} pitch {1:0.00} volume {2:0.00}\n", sounds [i], a [i].pitch, a [i].volume);
