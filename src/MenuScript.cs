@@ -126,7 +126,7 @@ public class MenuScript : MonoBehaviour {
 		int initx = (_from - 1) * -50;
 		// Travel is 50 units per step: going from 1 to 2 gives -50, covered in 10 frames of 5
 		// units each.
-		int finalx = Mathf.Abs((_from - _to)) * -50;
+		int finalx = Mathf.Abs(_from - _to) * -50;
 		int temp_finalx = Mathf.Abs(finalx);
 		// Direction sign: going from 1 to 2 gives -1 (moves left), and from 2 to 1 gives +1 (moves
 		// right).
@@ -135,12 +135,12 @@ public class MenuScript : MonoBehaviour {
 		is_menu_moving = true;
 		while(temp_finalx > 0){
 			temp_finalx-=factor;
-			container.transform.position = new Vector3(container.transform.position.x + (float)value*(float)factor, container.transform.position.y, container.transform.position.z);	
+			container.transform.position = new Vector3(container.transform.position.x + value*factor, container.transform.position.y, container.transform.position.z);	
 			yield return null;
 		}
 		// Snaps to the exact target measured from the start, e.g. going from 2 to 1 ends at
 		// start.x + 50, whatever the per-frame sum reached.
-		container.transform.position = new Vector3(init_container_pos.x + (float)((-value))*(float)finalx, container.transform.position.y, container.transform.position.z);
+		container.transform.position = new Vector3(init_container_pos.x - value*finalx, container.transform.position.y, container.transform.position.z);
 		is_menu_moving = false;
 	}
 }

@@ -314,7 +314,7 @@ public class MyInputController : MonoBehaviour {
 	
 	if(CameraChange.isBraking==false){
 		// Top value first, so the slider's top is maxspeed (22) and bottom minspeed (-2).
-		speed_slider=GUI.VerticalSlider(new Rect((Screen.width-Screen.width/4),Screen.height/4,Screen.width/4,Screen.height/2.5f),speed_slider, maxspeed, minspeed);
+		speed_slider=GUI.VerticalSlider(new Rect(Screen.width-Screen.width/4,Screen.height/4,Screen.width/4,Screen.height/2.5f),speed_slider, maxspeed, minspeed);
 		// Steps are fixed per OnGUI call, not scaled by Time.deltaTime, so the rate of change
 		// depends on the frame rate capped in Start.
 		if(SplineWalkerDistance.Speed>speed_slider){
@@ -333,7 +333,7 @@ public class MyInputController : MonoBehaviour {
 	}
 	else{
 		// Display only while braking; the target is zeroed so driving resumes from 0.
-		GUI.VerticalSlider(new Rect((Screen.width/20),Screen.height/5,50f,200f),SplineWalkerDistance.Speed, maxspeed, minspeed);
+		GUI.VerticalSlider(new Rect(Screen.width/20,Screen.height/5,50f,200f),SplineWalkerDistance.Speed, maxspeed, minspeed);
 		speed_slider=0;
 	}
 		
