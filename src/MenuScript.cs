@@ -123,7 +123,6 @@ public class MenuScript : MonoBehaviour {
 	IEnumerator MoveMenu(int _from, int _to){
 		Vector3 init_container_pos = container.transform.position;
 		int factor  = 5;
-		int initx = (_from - 1) * -50;
 		// Travel is 50 units per step: going from 1 to 2 gives -50, covered in 10 frames of 5
 		// units each.
 		int finalx = Mathf.Abs(_from - _to) * -50;

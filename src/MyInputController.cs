@@ -88,7 +88,6 @@ public class MyInputController : MonoBehaviour {
 			// Compares the engine's positions as vectors from the world origin, sampled 3.5 s
 			// apart; speed must still exceed the threshold at the second sample.
 			if(Vector3.Angle(pos1,pos2)>60f && SplineWalkerDistance.Speed*speedFactor>120f){
-					GameObject train=GameObject.Find(MenuScript.train_name); 
 			
 			
 					compartments=new GameObject[4];
