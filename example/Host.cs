@@ -86,7 +86,7 @@ public static class Host {
 	static Camera Showing (GameObject g, Camera[] cameras) {
 		foreach (Camera c in cameras) {
 			Vector3 p = c.WorldToScreenPoint (g.transform.position);
-			if (c.orthographic && p.z > 0 && p.x >= 0 && p.x <= 1200 && p.y >= 0 && p.y <= 800) return c;
+			if (c.orthographic && p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) return c;
 		}
 		return null;
 	}
