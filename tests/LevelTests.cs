@@ -8,7 +8,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L1_OnlyTheChosenTrainStaysAndPicksItsSounds () {
+	public void OnlyTheChosenTrainStaysAndPicksItsSounds () {
 		Assert.Null (Find ("Train1"));
 		Assert.NotNull (Find ("Train3"));
 		Assert.Equal (2, MyInputController.train_index);
@@ -18,7 +18,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L2_TheThrottleDrivesTheTrainAlongTheTrack () {
+	public void TheThrottleDrivesTheTrainAlongTheTrack () {
 		Do ("click 1050 600");
 		Assert.Equal (22, MyInputController.speed_slider, 0.2);
 		Do ("wait 1");
@@ -32,7 +32,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L2_ReverseAtTheBottomEndOfTheThrottle () {
+	public void ReverseAtTheBottomEndOfTheThrottle () {
 		Do ("click 1050 280");
 		Assert.Equal (-2, MyInputController.speed_slider, 0.2);
 		Assert.Equal (5, Find ("handle").transform.localEulerAngles.x, 1.0);
@@ -43,7 +43,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L2_SlowsFasterTowardAForwardTargetThanTowardAStop () {
+	public void SlowsFasterTowardAForwardTargetThanTowardAStop () {
 		SplineWalkerDistance.Speed = 10;
 		MyInputController.speed_slider = 5;
 		Do ("wait 1");
@@ -54,7 +54,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L2_TheTrackIsClosed () {
+	public void TheTrackIsClosed () {
 		Engine ().mDistance = 1199;
 		SplineWalkerDistance.Speed = 20;
 		MyInputController.speed_slider = 20;
@@ -64,7 +64,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L3_BrakingAboveTenStopsTheLoopsAndTheTrain () {
+	public void BrakingAboveTenStopsTheLoopsAndTheTrain () {
 		SplineWalkerDistance.Speed = 12;
 		MyInputController.speed_slider = 12;
 		Do ("tap brake");
@@ -76,7 +76,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L3_BrakingAtTenOrLessLeavesTheLoopsAndClearsOnlyAtZero () {
+	public void BrakingAtTenOrLessLeavesTheLoopsAndClearsOnlyAtZero () {
 		SplineWalkerDistance.Speed = 10;
 		MyInputController.speed_slider = 10;
 		Do ("wait 0.3");
@@ -93,13 +93,13 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L4_HornPlaysTheChosenTrainsHorn () {
+	public void HornPlaysTheChosenTrainsHorn () {
 		Do ("tap horn");
 		Assert.Contains ("sound horn3", Do ("wait 0"));
 	}
 
 	[Fact]
-	public void L5_TheCameraButtonCyclesThroughTheTrainsCameras () {
+	public void TheCameraButtonCyclesThroughTheTrainsCameras () {
 		GameObject[] cameras = Find ("Train3").GetComponent<CameraChange> ().cameras;
 		for (int n = 2; n <= 4; n++) {
 			Do ("tap CameraAngle");
@@ -110,7 +110,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L5_TheFollowCameraStaysBehindTheEngine () {
+	public void TheFollowCameraStaysBehindTheEngine () {
 		Engine ().mDistance = 545;
 		Do ("wait 3");
 		Vector3 engine = Find ("Engine").transform.position, follow = Find ("FollowCam").transform.position;
@@ -120,7 +120,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L5_TheOrbitCameraTurnsWithDragsLeftOfTheRightSixthAndClampsItsPitch () {
+	public void TheOrbitCameraTurnsWithDragsLeftOfTheRightSixthAndClampsItsPitch () {
 		Do ("tap CameraAngle");
 		Transform orbit = Find ("OrbitCam").transform;
 		Vector3 before = orbit.eulerAngles;
@@ -134,7 +134,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L6_EachSpeedBandPlaysOneTrackLoopAndThePitchFollows () {
+	public void EachSpeedBandPlaysOneTrackLoopAndThePitchFollows () {
 		AudioSource[] loops = { soundscript2.too_slow_s, soundscript2.slow_s, soundscript2.medium_s, soundscript2.fast_s };
 		// Back below the first band, all four stop.
 		float[] speeds = { 2, 5, 10, 15, 25, 2 };
@@ -149,7 +149,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L6_TheEngineFadesUpWhileSpeedingUpAndDownOtherwise () {
+	public void TheEngineFadesUpWhileSpeedingUpAndDownOtherwise () {
 		Do ("click 1050 600");
 		Do ("wait 2");
 		float up = soundscript2.engine_s [2].volume;
@@ -160,7 +160,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L7_StoppingOnThePlatformBoardsThePassengers () {
+	public void StoppingOnThePlatformBoardsThePassengers () {
 		Engine ().mDistance = 120;
 		Do ("wait 1");
 		Assert.Equal (0, MyInputController.station_ahead.transform.position.x, 1.2);
@@ -196,7 +196,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L7_NoHoldWhileMovingOrOffThePlatform () {
+	public void NoHoldWhileMovingOrOffThePlatform () {
 		SplineWalkerDistance.Speed = MyInputController.speed_slider = 5;
 		Engine ().mDistance = 205;
 		Do ("wait 0.5");
@@ -212,7 +212,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L8_TooFastInTheTurnDerails () {
+	public void TooFastInTheTurnDerails () {
 		// Still too fast after the alert at the end of the run back, the cars derail in the loop.
 		Engine ().mDistance = 1000;
 		SplineWalkerDistance.Speed = MyInputController.speed_slider = 16;
@@ -228,7 +228,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L8_NoDerailmentOnTheStraightAndAnAlertOnAMilderTurn () {
+	public void NoDerailmentOnTheStraightAndAnAlertOnAMilderTurn () {
 		GameObject alert = Find ("Camera_HUD").transform.FindChild ("derailment_alert").gameObject;
 		SplineWalkerDistance.Speed = MyInputController.speed_slider = 16;
 		Engine ().mDistance = 440;
@@ -258,7 +258,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L9_TheReportsHomeAndRestartButtons () {
+	public void TheReportsHomeAndRestartButtons () {
 		Derail ();
 		GameObject engine = Find ("Engine");
 		Do ("tap restart");
@@ -271,7 +271,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L9_TheReportCamerasNextAndRestartReloadAndHomeOnlyLogs () {
+	public void TheReportCamerasNextAndRestartReloadAndHomeOnlyLogs () {
 		GameObject engine = Find ("Engine");
 		Do ("tap HomeButton");
 		Assert.True (engine);
@@ -284,7 +284,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L10_BackOrEscapeTwiceLeavesTheLevel () {
+	public void BackOrEscapeTwiceLeavesTheLevel () {
 		Do ("tap back");
 		Assert.Equal (0, Application.loadedLevel);
 		Level ("Location1", "Train3");
@@ -294,7 +294,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L10_ASingleEscapeDisarmsAfterFourSeconds () {
+	public void ASingleEscapeDisarmsAfterFourSeconds () {
 		Do ("key Escape");
 		Assert.DoesNotContain ("Press Back", Do ("wait 4"));
 		Do ("key Escape");
@@ -302,7 +302,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void L11_TappingTheSidebarSlidesItOutAndBack () {
+	public void TappingTheSidebarSlidesItOutAndBack () {
 		Do ("tap sidebar");
 		Do ("wait 1");
 		Assert.Equal (-56, Find ("sidebar").transform.position.x, 0.4);

@@ -3,7 +3,7 @@ using Xunit;
 
 public class MenuTests : Game {
 	[Fact]
-	public void M1_PickingALocationSlidesTheMenuToTheTrains () {
+	public void PickingALocationSlidesTheMenuToTheTrains () {
 		Do ("tap Location2");
 		Do ("wait 1");
 		Assert.Equal (-50, Find ("container").transform.position.x);
@@ -11,7 +11,7 @@ public class MenuTests : Game {
 	}
 
 	[Fact]
-	public void M1_TapsAreIgnoredWhileTheMenuSlides () {
+	public void TapsAreIgnoredWhileTheMenuSlides () {
 		Do ("tap Location1");
 		Do ("tap rateit");
 		Assert.Empty (Application.opened);
@@ -20,7 +20,7 @@ public class MenuTests : Game {
 	}
 
 	[Fact]
-	public void M2_PickingATrainLoadsTheLocationWithIt () {
+	public void PickingATrainLoadsTheLocationWithIt () {
 		Do ("tap Location2");
 		Do ("wait 1");
 		Do ("tap Train3");
@@ -29,7 +29,7 @@ public class MenuTests : Game {
 	}
 
 	[Fact]
-	public void M2_BackSlidesTheMenuBackToTheLocations () {
+	public void BackSlidesTheMenuBackToTheLocations () {
 		Do ("tap Location3");
 		Do ("wait 1");
 		Do ("tap back");
@@ -40,7 +40,7 @@ public class MenuTests : Game {
 	}
 
 	[Fact]
-	public void M3_LinksOpenTheirAddresses () {
+	public void LinksOpenTheirAddresses () {
 		string screen = Do ("tap rateit") + Do ("tap moregames") + Do ("tap like");
 		Assert.Contains ("opened https://play.google.com/store/apps/details?id=com.example.trainsim", screen);
 		Assert.Contains ("opened https://play.google.com/store/apps/details?id=com.example.othergame", screen);
@@ -49,14 +49,14 @@ public class MenuTests : Game {
 	}
 
 	[Fact]
-	public void M3_ExitAndEscapeQuit () {
+	public void ExitAndEscapeQuit () {
 		Assert.EndsWith ("quit\n", Do ("tap exit"));
 		Application.quit = false;
 		Assert.EndsWith ("quit\n", Do ("key Escape"));
 	}
 
 	[Fact]
-	public void M4_IntroShowsAfterThreeSeconds () {
+	public void IntroShowsAfterThreeSeconds () {
 		Do ("wait 2.8");
 		Assert.Equal (0, Find ("InitObj").transform.localScale.x);
 		Do ("wait 0.2");
@@ -64,7 +64,7 @@ public class MenuTests : Game {
 	}
 
 	[Fact]
-	public void M5_BannerComesInAndOutAndOpensItsAddress () {
+	public void BannerComesInAndOutAndOpensItsAddress () {
 		Transform banner = Find ("banner").transform;
 		Assert.Equal (22, banner.localPosition.y);
 		Do ("key S");
