@@ -80,7 +80,7 @@ namespace UnityEngine {
 
 	// World position and rotation compose through the parents' (scale is not composed).
 	public class Transform : Component {
-		Transform up;
+		Transform parentTransform;
 		internal List<Transform> children = new List<Transform> ();
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
@@ -89,17 +89,17 @@ namespace UnityEngine {
 
 		public int childCount { get { return children.Count; } }
 		public Transform parent {
-			get { return up; }
-			set { if (up != null) up.children.Remove (this); up = value; if (up != null) up.children.Add (this); }
+			get { return parentTransform; }
+			set { if (parentTransform != null) parentTransform.children.Remove (this); parentTransform = value; if (parentTransform != null) parentTransform.children.Add (this); }
 		}
 		public Quaternion localRotation { get { return Quaternion.Euler (localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
 		public Vector3 position {
-			get { return up == null ? localPosition : up.position + up.rotation * localPosition; }
-			set { localPosition = up == null ? value : Quaternion.Inverse (up.rotation) * (value - up.position); }
+			get { return parentTransform == null ? localPosition : parentTransform.position + parentTransform.rotation * localPosition; }
+			set { localPosition = parentTransform == null ? value : Quaternion.Inverse (parentTransform.rotation) * (value - parentTransform.position); }
 		}
 		public Quaternion rotation {
-			get { return up == null ? localRotation : up.rotation * localRotation; }
-			set { localRotation = up == null ? value : Quaternion.Inverse (up.rotation) * value; }
+			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+			set { localRotation = parentTransform == null ? value : Quaternion.Inverse (parentTransform.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
 
